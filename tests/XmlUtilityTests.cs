@@ -82,6 +82,7 @@ namespace XmlLib.Tests
             Assert.StartsWith("Transformation Error!", args.Message);
             Assert.StartsWith(exceptionType + ":", args.MessageException);
             Assert.False(File.Exists(output));
+            // With no subscriber the same failure passes silently, without a throw.
             new XmlUtility(xml, xsl, output).Transform();
         }
     }
