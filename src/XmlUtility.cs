@@ -83,12 +83,14 @@ namespace XmlLib
                 transform.Load(this._pathXSL);
                 XPathNavigator navigator = document.CreateNavigator();
                 // Output is UTF-8 and replaces any existing file at PathResult.
-                XmlTextWriter writer = new XmlTextWriter(this._pathResult, Encoding.UTF8);
-                transform.Transform(navigator, null, writer, null);
-                // Flush and Close must precede the success event so subscribers see a complete
-                // file; if Transform throws, the writer is not closed here.
-                writer.Flush();
-                writer.Close();
+                using (XmlTextWriter writer = new XmlTextWriter(this._pathResult, Encoding.UTF8))
+                {
+                    transform.Transform(navigator, null, writer, null);
+                    // Flush and Close must precede the success event so subscribers see a complete
+                    // file; if Transform throws, the using block still closes the writer.
+                    writer.Flush();
+                    writer.Close();
+                }
                 this.OnTransform(true, null);
             }
             catch (FileNotFoundException exception)

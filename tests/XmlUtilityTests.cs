@@ -85,5 +85,18 @@ namespace XmlLib.Tests
             // With no subscriber the same failure passes silently, without a throw.
             new XmlUtility(xml, xsl, output).Transform();
         }
+
+        [Fact]
+        public void AFailingTransformReleasesTheOutputFile()
+        {
+            string xsl = this.Write("stop.xsl", Stylesheet.Replace("<out>", "<out><xsl:message terminate=\"yes\">stop</xsl:message>"));
+            string output = Path.Combine(this._folder, "out.xml");
+
+            XmlEventArgs args = Run(new XmlUtility(this.Write("in.xml", "<books/>"), xsl, output));
+
+            Assert.False(args.Result);
+            // The writer is closed, so nothing else still holds the output file open.
+            File.Open(output, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+        }
     }
 }
